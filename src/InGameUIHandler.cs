@@ -118,7 +118,7 @@ public class InGameUIHandler : MonoBehaviour
                 mg_TimerPanel.SetActive(false);
             }
 
-            if (StaticVariables.m_GamePlay == StaticVariables.e_Gameplay.OnSurface)
+            if (StaticVariables.m_GamePlay == StaticVariables.e_GamePlay.OnSurface)
             {
                 mg_BtnJump.SetActive(true);
             }
@@ -372,7 +372,7 @@ public class InGameUIHandler : MonoBehaviour
 
     public void Show_LCProperties()
     {
-        if (StaticVariables.m_GameMode == StaticVariables.e_GameMode.Story)
+        if (StaticVariables.m_GameMode == StaticVariables.e_GameMode.Career)
         {
             // Unlocks the next level only when the player beat the highest unlocked level and it
             // is not the last one.
