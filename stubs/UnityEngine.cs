@@ -30,6 +30,7 @@ namespace UnityEngine
         }
         public void SetActive(bool value) => activeSelf = value;
         public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
+        public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
         public T AddComponent<T>() where T : Component, new()
         {
             var c = new T { gameObject = this };
