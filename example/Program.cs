@@ -20,9 +20,10 @@ public static class Program
     public static void Main(string[] args)
     {
         if (args.FirstOrDefault() == "menu") Scenes.Menu();
+        else if (args.FirstOrDefault() == "game") Scenes.Game();
         else
         {
-            Console.WriteLine("usage: dotnet run --project example -- menu");
+            Console.WriteLine("usage: dotnet run --project example -- menu|game");
             return;
         }
         string line;

@@ -91,4 +91,62 @@ public static class Scenes
         }
         return list;
     }
+
+    public static void Game()
+    {
+        Host.Clear();
+        var shark = Add<SharkControlls_New>(null, "Shark");
+        shark.gameObject.AddComponent<Rigidbody>();
+        var level = Add<LevelInfo>(null, "Level");
+        level.mi_BoatsCount = 3;
+        level.mi_PeopleCount = 2;
+        level.mi_DeersCount = 1;
+        level._iTotatlTargets = 6;
+        level.gameObject.AddComponent<TimerHandler>().TimeInSec = 60;
+        var manager = Add<GameManager>(null, "GameManager");
+        manager.mg_CurrentShark = shark.gameObject;
+        manager.scr_SharkControlls = shark;
+        manager.scr_LevelInfo = level;
+        manager.WaterBubbles = Add<ParticleSystem>(manager.transform, "WaterBubbles");
+        Add<FadeInOut>(null, "Blood").gameObject.AddComponent<CanvasGroup>().alpha = 0;
+        Add<AIMultiPlayerSetup>(null, "AIMultiPlayerSetup");
+        Services();
+
+        var root = Obj(null, "HUD").transform;
+        var ui = root.gameObject.AddComponent<InGameUIHandler>();
+        ui.mg_Pause = Off(root, "Pause");
+        Obj(root, "Pause/Panel/Btn_MG");
+        ui.Obj_LC = Off(root, "LC").AddComponent<PageAnimHandler>();
+        ui.Obj_LF = Off(root, "LF").AddComponent<PageAnimHandler>();
+        Objs(root, "LF/Layout/Btn_UnlockAlLevels", "LC/Layout/Btn_UnlockAllUpgrades", "LF/Btn_MG", "LF/Btn_FB", "LC/Btn_MG", "LC/Btn_FB", "LF/Btn_Watch & Get", "LC/Btn_Watch & Get");
+        ui.Text_LevelReward = Add<Text>(root, "LC/Layout/Text_Level");
+        ui.Text_TimerReward = Add<Text>(root, "LC/Layout/Text_Timer");
+        ui.Text_DamageReward = Add<Text>(root, "LC/Layout/Text_Damage");
+        ui.Text_TotalReward = Add<Text>(root, "LC/Layout/Text_Total");
+        ui.Text_LFLevelReward = Add<Text>(root, "LF/Layout/Text_Level");
+        ui.Text_LFTimerReward = Add<Text>(root, "LF/Layout/Text_Timer");
+        ui.Text_LFDamageReward = Add<Text>(root, "LF/Layout/Text_Damage");
+        ui.Text_LFTotalReward = Add<Text>(root, "LF/Layout/Text_Total");
+        ui.mg_ReviveObj = Off(root, "Revive");
+        Add<Text>(root, "Revive/BG/Text");
+        ui.im_ReviveFill = Add<Image>(root, "Revive/BG/Fill");
+        ui.Text_Count = Add<Text>(root, "Revive/BG/Count");
+
+        ui.mg_TimerPanel = Off(root, "TimerPanel");
+        ui.mg_BtnJump = Off(root, "Btn_Jump");
+        ui.mg_BtnUnderWater = Obj(root, "Btn_UnderWater");
+        ui.im_HealthBar = Add<Image>(root, "HealthBar");
+        ui.mg_TargetsObj = Obj(root, "Targets");
+        ui.mg_TargetsObj.transform.localPosition = new Vector3(-403, 0, 0);
+        ui.mg_TargetObjs = Enumerable.Range(0, 8).Select(i => Off(root, "Targets/Target" + i)).ToArray();
+        ui.Text_TaragetNames = ui.mg_TargetObjs.Select(t => Add<Text>(t.transform, "Name")).ToArray();
+        ui.Text_TargetCounts = ui.mg_TargetObjs.Select(t => Add<Text>(t.transform, "Count")).ToArray();
+        ui.Text_TotalTargetCount = Add<Text>(root, "Targets/Total");
+        ui.Text_TargetPlacementInfo = Add<Text>(root, "Targets/Arrow");
+        ui.Text_TargetPlacementInfo.text = "<";
+        ui.mg_SurfaceHelp = Off(root, "Help_Surface");
+        ui.mg_UnderWaterHelp = Off(root, "Help_UnderWater");
+
+        Add<MouseOrbitImproved>(null, "Main Camera").target = shark.transform;
+    }
 }

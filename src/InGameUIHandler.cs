@@ -555,6 +555,7 @@ public class InGameUIHandler : MonoBehaviour
             // fail when it reaches 1.
             iTween.ValueTo(im_ReviveFill.gameObject, iTween.Hash("from", 0, "to", 1, "delay", 0.1, "time", 5.2, "Onupdate", "ImageFill",
                            "onupdatetarget", this.gameObject, "oncompletetarget", this.gameObject, "easetype", iTween.EaseType.linear));
+            StartCoroutine(Show_Text(0.1f));
 
         }
     }
