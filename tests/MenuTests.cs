@@ -12,7 +12,7 @@ public class MenuTests
     // The game's starting values, as on a new install, read before any test changes them.
     static readonly FieldInfo[] gameFields = typeof(StaticVariables).GetFields();
     static readonly object[] startValues = gameFields.Select(f => f.GetValue(null)).ToArray();
-    public static void ResetGame()
+    internal static void ResetGame()
     {
         for (int i = 0; i < gameFields.Length; i++) gameFields[i].SetValue(null, startValues[i]);
     }
