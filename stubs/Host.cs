@@ -78,8 +78,9 @@ namespace UnityEngine
         internal static void Send(object target, string method, object value)
         {
             var m = target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-            var ps = m?.GetParameters();
-            m?.Invoke(target, ps.Length == 0 ? null : new[] { Convert.ChangeType(value, ps[0].ParameterType) });
+            if (m == null) return;
+            var ps = m.GetParameters();
+            m.Invoke(target, ps.Length == 0 ? null : new[] { Convert.ChangeType(value, ps[0].ParameterType) });
         }
     }
 }
