@@ -103,6 +103,8 @@ public class InGameUIHandler : MonoBehaviour
         // throws.
         OnHideAllBtn();
         Debug.Log("InGameUIHandler Start method StaticVariables.m_GameMode = " + StaticVariables.m_GameMode);
+        // Max health is read in every mode, as Call_BloodEffect divides by it.
+        _fMaxHealth = GameManager._instance.mg_CurrentShark.GetComponent<SharkControlls_New>().mf_HealthVal;
         if (StaticVariables.m_GameMode != StaticVariables.e_GameMode.Multiplayer)
         {
             if (StaticVariables.m_GameMode == StaticVariables.e_GameMode.TimerAttack)
@@ -127,9 +129,6 @@ public class InGameUIHandler : MonoBehaviour
                 mg_BtnJump.SetActive(false);
             }
 
-            // Max health is only read outside Multiplayer. In Multiplayer it stays 0, and
-            // Call_BloodEffect then divides by zero.
-            _fMaxHealth = GameManager._instance.mg_CurrentShark.GetComponent<SharkControlls_New>().mf_HealthVal;
             if (StaticVariables.mi_CurrentLevel == 1 && StaticVariables._iHelpDone == 0)
             {
                 mg_SurfaceHelp.SetActive(true);

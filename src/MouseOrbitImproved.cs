@@ -110,15 +110,15 @@ public class MouseOrbitImproved : MonoBehaviour {
 					Ydiff = Input.GetTouch (i).deltaPosition.y;
 
 				}
-				if (isRotatenow) 
+				if (isRotatenow && i == 0) 
 				{
-					// This runs once per touch, and Rotatenow sums every touch, so with two
-					// fingers each delta is applied twice per frame.
+					// Rotatenow sums every touch, so it runs once per frame.
 					Rotatenow ();
 				}
                 if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
                 {
-					isRotatenow = false;
+					// Rotation stops only when no other finger is still down.
+					isRotatenow = System.Array.Exists(Input.touches, t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
                 }
 			}
 		}

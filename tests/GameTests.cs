@@ -57,7 +57,7 @@ public class GameTests
 
         Open(StaticVariables.e_GameMode.Multiplayer);
         Assert.False(ui.mg_TargetsObj.activeSelf);
-        Assert.Equal(0, ui._fMaxHealth);
+        Assert.Equal(100, ui._fMaxHealth);
     }
 
     [Fact]
@@ -90,6 +90,10 @@ public class GameTests
         Assert.Equal(0.4f, ui.im_HealthBar.fillAmount, 4);
         Host.Run(0.2f);
         Assert.Equal(0, blood.alpha);
+
+        Open(StaticVariables.e_GameMode.Multiplayer);
+        ui.Call_BloodEffect(40);
+        Assert.Equal(0.4f, ui.im_HealthBar.fillAmount, 4);
     }
 
     [Fact]
@@ -334,6 +338,16 @@ public class GameTests
         Assert.Equal(3, cam.y, 3);
         Host.Touch(TouchPhase.Moved, 0, -1000);
         Assert.Equal(80, cam.y);
+
+        // Two fingers: each delta counts once a frame, and lifting one leaves the other turning.
+        Open();
+        Input.touches = new[] { new Touch { phase = TouchPhase.Began }, new Touch { phase = TouchPhase.Began, deltaPosition = new Vector2(10, 0) } };
+        Host.Frame();
+        Assert.Equal(11.25f, cam.x, 3);
+        Input.touches = new[] { new Touch { phase = TouchPhase.Ended }, new Touch { phase = TouchPhase.Moved } };
+        Host.Frame();
+        Host.Touch(TouchPhase.Moved, 10, 0);
+        Assert.Equal(22.5f, cam.x, 3);
     }
 
     [Fact]
