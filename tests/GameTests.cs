@@ -33,7 +33,7 @@ public class GameTests
     bool Active(string path) => ui.transform.Find(path).gameObject.activeSelf;
 
     [Fact]
-    public void G1_HudOpens_ByModeAndPlace()
+    public void HudOpens_ByModeAndPlace()
     {
         Open();
         Assert.False(Active("Pause/Panel/Btn_MG"));
@@ -61,7 +61,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G2_TargetSlots_FromLevelCounts()
+    public void TargetSlots_FromLevelCounts()
     {
         Open();
         ui.Set_LevelTargets();
@@ -81,7 +81,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G3_BloodEffect_FlashesAndFillsHealth()
+    public void BloodEffect_FlashesAndFillsHealth()
     {
         Open();
         var blood = FadeInOut._instance.GetComponent<CanvasGroup>();
@@ -97,7 +97,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G4_HelpButtons_MarkSeenHide_TimerRunsOnlyInTimerAttack()
+    public void HelpButtons_MarkSeenHide_TimerRunsOnlyInTimerAttack()
     {
         Open();
         timer.TimerCanRun = false;
@@ -115,7 +115,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G5_JumpAndUnderWater()
+    public void JumpAndUnderWater()
     {
         Open();
         Click("Btn_Jump");
@@ -127,7 +127,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G6_TargetsPanel_SlidesOpenAndBack()
+    public void TargetsPanel_SlidesOpenAndBack()
     {
         Open();
         Click("Btn_TargetsOpen", 0.6f);
@@ -139,7 +139,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G7_Pause_StopsTimeAndResumes_RetryFails()
+    public void Pause_StopsTimeAndResumes_RetryFails()
     {
         Open(StaticVariables.e_GameMode.TimerAttack);
         ui.Call_Pause(true);
@@ -162,7 +162,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G8_Revive_TimesOutIntoLevelFail()
+    public void Revive_TimesOutIntoLevelFail()
     {
         Open(StaticVariables.e_GameMode.TimerAttack);
         ui.Call_Revive();
@@ -183,7 +183,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G8_ReviveVideoWatched_PlayGoesOn()
+    public void ReviveVideoWatched_PlayGoesOn()
     {
         Open(StaticVariables.e_GameMode.TimerAttack);
         ui.Call_Revive();
@@ -208,7 +208,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G9_LevelComplete_RewardsCountUpAndUnlocks()
+    public void LevelComplete_RewardsCountUpAndUnlocks()
     {
         StaticVariables.mi_UnlockedLevelsCr = 4;
         Open(StaticVariables.e_GameMode.Career, 4);
@@ -227,7 +227,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G9_TimerRewardBands()
+    public void TimerRewardBands()
     {
         Open();
         Assert.InRange(Complete(30), 50, 74);
@@ -235,7 +235,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G9_Unlocking_OnlyFromHighestUnlocked_NeverPastLast()
+    public void Unlocking_OnlyFromHighestUnlocked_NeverPastLast()
     {
         StaticVariables.mi_UnlockedLevelsCr = 4;
         Open(StaticVariables.e_GameMode.Career, 3);
@@ -260,7 +260,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G10_LevelFail_OnceFromPlay_Pays50PlusDamage()
+    public void LevelFail_OnceFromPlay_Pays50PlusDamage()
     {
         Open();
         manager.mi_DamageScore = 120;
@@ -287,7 +287,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G11_LeavingButtons_AndFreeCash()
+    public void LeavingButtons_AndFreeCash()
     {
         Open();
         Click("Btn_Next");
@@ -310,7 +310,7 @@ public class GameTests
     }
 
     [Fact]
-    public void C1_CameraStart_DistanceHeightAndSpeedsByShark()
+    public void CameraStart_DistanceHeightAndSpeedsByShark()
     {
         Open();
         Assert.Equal(10, cam.distanceMin);
@@ -325,7 +325,7 @@ public class GameTests
     }
 
     [Fact]
-    public void C2_Drag_TurnsYaw_PitchOnlyUnderWaterClamped()
+    public void Drag_TurnsYaw_PitchOnlyUnderWaterClamped()
     {
         Open();
         Host.Touch(TouchPhase.Began, 10, 10);
@@ -351,7 +351,7 @@ public class GameTests
     }
 
     [Fact]
-    public void C3_CameraEasesBehindTarget()
+    public void CameraEasesBehindTarget()
     {
         Open();
         var shark = manager.mg_CurrentShark.transform;

@@ -38,7 +38,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M1_MenuOpens_HidesExtrasSetsSoundShowsFirstPage()
+    public void MenuOpens_HidesExtrasSetsSoundShowsFirstPage()
     {
         StaticVariables.iSoundStatus = 0;
         Open();
@@ -56,7 +56,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M1_MenuOpensOnLevelSelection_WhenBackFromALevel()
+    public void MenuOpensOnLevelSelection_WhenBackFromALevel()
     {
         StaticVariables.mb_ShowLevelsel = true;
         StaticVariables.m_GameMode = StaticVariables.e_GameMode.TimerAttack;
@@ -71,7 +71,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_PlaySettingsBack_ShowOnePageAtATime()
+    public void PlaySettingsBack_ShowOnePageAtATime()
     {
         Open();
         Click("Btn_Play");
@@ -86,7 +86,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_CareerAndTimer_OpenTheirLevelSelectionWithLocks()
+    public void CareerAndTimer_OpenTheirLevelSelectionWithLocks()
     {
         StaticVariables.mi_UnlockedLevelsCr = 2;
         StaticVariables.mi_UnlockedLevelsTa = 5;
@@ -114,7 +114,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_StoreFadesIn_ThenPacksReplaceIt()
+    public void StoreFadesIn_ThenPacksReplaceIt()
     {
         Open();
         var store = menu.mg_Store.GetComponent<CanvasGroup>();
@@ -136,7 +136,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_SoundButton_TogglesBothWays_TextsFollowLater()
+    public void SoundButton_TogglesBothWays_TextsFollowLater()
     {
         Open();
         Click("Btn_Sound", 0.04f);
@@ -155,7 +155,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_FreeCash_Credits1000Coins()
+    public void FreeCash_Credits1000Coins()
     {
         Open();
         StaticVariables.mi_TotalCoins = 50;
@@ -164,7 +164,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_NoAdsButton_HidesOnlyForTrue()
+    public void NoAdsButton_HidesOnlyForTrue()
     {
         Open();
         PlayerPrefs.SetString("NoAds", "True");
@@ -176,7 +176,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M8_GotoUpgrade_LoadsThroughLoadingScene_AndPopupToggles()
+    public void GotoUpgrade_LoadsThroughLoadingScene_AndPopupToggles()
     {
         Open();
         menu.GotoUpgrade();
